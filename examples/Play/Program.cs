@@ -79,7 +79,7 @@ public static class Level {
 
 	// Frames, handing in collisions with playerEndCollider.
 	public static void Play (float seconds, bool untilOver = false) {
-		for (float t = 0; (t < seconds || untilOver && !Get<Canvas> ("CanvasGameOver").enabled) && !Player.quit; t += dt) {
+		for (float t = 0; (t < seconds || untilOver && t < 60 && !Get<Canvas> ("CanvasGameOver").enabled) && !Player.quit; t += dt) {
 			Player.Frame (dt);
 			var end = GameObject.Find ("playerEndCollider");
 			foreach (var h in Helicopters.Where (h => (h.transform.position - end.transform.position).magnitude < 1))
