@@ -27,7 +27,7 @@ public static class Level {
 		heli.prefabExplosionBig = Make ("explosionBig");
 		var chappal = Make ("chappal", typeof (Rigidbody));
 		var ball = Make ("ball", typeof (Rigidbody));
-		Player.scene.Clear ();
+		Player.scene.Clear (); // the prefabs stay out of the scene
 		var manage = Make ("gameManage", typeof (gameManage)).GetComponent<gameManage> ();
 		manage.prefabhelicopter = heli.gameObject;
 		manage.prefabchappal = chappal;
