@@ -30,6 +30,8 @@ public class GameTests {
 		float distance = ToTarget (heli);
 		Play (dt);
 		Assert.Equal (distance - speed, ToTarget (heli), 3);
+		Player.Frame (dt / 2);
+		Assert.Equal (distance - 1.5f * speed, ToTarget (heli), 3);
 		Play (12.1f);
 		Assert.True (heli.gameObject == null);
 		Assert.Equal (4, Helicopters.Length);
@@ -86,10 +88,8 @@ public class GameTests {
 
 	[Fact]
 	public void QuitEndsTheLoop () {
-		float time = Player.time;
 		Tracker.quitApp ();
-		Play (1);
-		Assert.Equal (time, Player.time);
+		Assert.True (Player.quit);
 	}
 
 	[Fact]

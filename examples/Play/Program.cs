@@ -1,4 +1,4 @@
-// The start: lays out level 1, as the editor would, and plays a round as a player, printing each step.
+// The start: lays out level 1, as the editor would, and plays a round, printing each step.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -101,7 +101,7 @@ public static class Level {
 		var heli = Helicopters;
 		ClickAt (heli[0].transform.position);
 		var chappal = Named ("chappal(Clone)")[0];
-		Console.WriteLine ($"Helicopters at {string.Join (", ", heli.Select (h => h.transform.position))}; chappal thrown at the first, force {chappal.GetComponent<Rigidbody> ().force}");
+		Console.WriteLine ($"{heli.Length} helicopters; chappal thrown at {heli[0].transform.position}, force {chappal.GetComponent<Rigidbody> ().force}");
 		Collide (heli[0], chappal);
 		Play (0, true);
 		var tracker = Get<ScoreTracker> ("ScoreTracker");
@@ -122,7 +122,6 @@ public static class Level {
 			Console.WriteLine ($"{events[i].Method.Name}: {stick.Horizontal ():F2}, {stick.Vertical ():F2} (axes -0.5)");
 		}
 		tracker.quitApp ();
-		Play (1);
 		Console.WriteLine ("Quit " + Player.quit);
 	}
 }

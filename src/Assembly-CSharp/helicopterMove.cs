@@ -65,7 +65,7 @@ public class helicopterMove : MonoBehaviour {
 		}
 
 		transform.LookAt (pos.transform);
-		transform.Translate (Vector3.forward * speed);
+		transform.Translate (Vector3.forward * speed * 60 * Time.deltaTime);
 	}
 
 	void OnCollisionEnter(Collision col){

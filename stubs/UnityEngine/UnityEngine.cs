@@ -17,7 +17,7 @@ namespace UnityEngine {
 		static List<(IEnumerator routine, float at)> routines = new ();
 
 		public static void Frame (float deltaTime) {
-			time += deltaTime;
+			time += Time.deltaTime = deltaTime;
 			foreach (var g in scene.Where (g => !g.started).ToList ()) {
 				g.started = true;
 				g.SendMessage ("Start");
@@ -214,6 +214,8 @@ namespace UnityEngine {
 		public static Color red => new () { r = 1 };
 	}
 
+	public static class Time { public static float deltaTime; }
+
 	public static class Input {
 		public static Vector3 mousePosition;
 		public static HashSet<string> buttonsDown = new ();
@@ -232,7 +234,6 @@ namespace UnityEngine {
 		public static int Range (int min, int max) => random.Next (min, max);
 	}
 
-	// Kept in the file that PLAYERPREFS names, else playerprefs.txt.
 	public static class PlayerPrefs {
 		static string file = Environment.GetEnvironmentVariable ("PLAYERPREFS") ?? "playerprefs.txt";
 		static Dictionary<string, int> prefs = File.Exists (file)
