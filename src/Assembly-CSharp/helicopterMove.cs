@@ -6,7 +6,7 @@ public class helicopterMove : MonoBehaviour {
 	GameObject pos;
 	GameObject chappalLaunchPos;
 
-	GameObject BigExplisionTarget;
+	GameObject BigExplosionTarget;
 	public GameObject prefabExplosionSmall ;
 	public GameObject prefabExplosionBig;
 
@@ -17,7 +17,7 @@ public class helicopterMove : MonoBehaviour {
 		speed = 0.0f;
 		pos = GameObject.Find ("heliTarget");
 		chappalLaunchPos = GameObject.Find ("chappalLaunchPos");
-		BigExplisionTarget = GameObject.Find ("BigExplosionTarget");
+		BigExplosionTarget = GameObject.Find ("BigExplosionTarget");
 
 	}
 	
@@ -77,7 +77,7 @@ public class helicopterMove : MonoBehaviour {
 			ScoreTracker.UpdateScore (1);
 		}
 		if (col.gameObject.name == "playerEndCollider") {
-			explosionBig = (GameObject)Instantiate (prefabExplosionBig, BigExplisionTarget.transform.position, prefabExplosionBig.transform.rotation);
+			explosionBig = (GameObject)Instantiate (prefabExplosionBig, BigExplosionTarget.transform.position, prefabExplosionBig.transform.rotation);
 			Destroy (this.gameObject, 0f);
 			Destroy (explosionBig, 2f);
 			ScoreTracker.GameOver ();
