@@ -59,9 +59,8 @@ public class gameManage : MonoBehaviour {
 		if (Input.GetButtonDown("Fire1")) {
 			Ray mousePointer = Camera.main.ScreenPointToRay (Input.mousePosition);
 			Debug.DrawRay (mousePointer.origin, mousePointer.direction * 20f, Color.red);
-			Vector3 temp = mousePointer.direction;
-			temp.y += 0.05f;
-			shootDirection = temp;
+			shootDirection = mousePointer.direction;
+			shootDirection.y += 0.05f;
 			chappal.GetComponent<Rigidbody> ().AddForce (shootDirection * force);
 			Destroy (chappal, 4f);
 			chappal_available = false;
