@@ -87,7 +87,7 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void QuitEndsTheLoop () {
+	public void QuitButtonQuits () {
 		Tracker.quitApp ();
 		Assert.True (Player.quit);
 	}
